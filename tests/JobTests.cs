@@ -211,10 +211,14 @@ public class JobTests
 	[Fact]
 	public void ShotShakesTheCameraAndItComesBack()
 	{
-		Program.Start("bazooka");
-		Do("tap shell", "tap trigger");
+		Program.Start("magazine");
+		Do("tap button", "tap lock", "tap trigger");
 		Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
 		Do("wait 1");
 		Assert.Equal(new Vector3(0, 0, -10), Camera.main.transform.position);
+
+		Program.Start("bazooka");
+		Do("tap shell", "tap trigger");
+		Assert.NotEqual(new Vector3(0, 0, -10), Camera.main.transform.position);
 	}
 }
