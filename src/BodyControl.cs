@@ -234,7 +234,6 @@ public class BodyControl : MonoBehaviour
 		shootAudio.Play();
 		opt();
 		bulletNum -= 1;
-		pump = false;
 
 		// At zero rounds the UV scroller is stopped until a reload re-enables it.
 		if(bulletNum == 0 && someJS != null)

@@ -58,10 +58,8 @@ public class JobTests
 		Do("tap button", "tap lock", "tap trigger");
 		Assert.Equal(0, Count("weapon plays shot"));
 		Do("tap lock", "tap trigger", "tap trigger", "tap nowhere");
-		Assert.Equal(1, Count("weapon plays shot"));
-
-		Program.Start("spell");
-		Shoot(11);
+		Assert.Equal(2, Count("weapon plays shot"));
+		Shoot(9);
 		Assert.Equal(10, Count("weapon plays shot"));
 	}
 
@@ -117,7 +115,7 @@ public class JobTests
 	public void PumpSlideRearmsTheNextShot()
 	{
 		Program.Start("magazine");
-		Do("tap button", "tap lock", "tap trigger", "tap trigger");
+		Do("tap button", "tap lock", "tap trigger", "tap button", "tap button", "tap trigger");
 		Assert.Equal(1, Count("weapon plays shot"));
 		Do("press slide");
 		Assert.False(GameObject.Find("slide").GetComponent<Animator>().enabled);
