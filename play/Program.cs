@@ -1,6 +1,7 @@
 // The start: does the host's part. It builds a scene in code, as the Unity scene would, and plays
 // the player's input from typed commands, one a line (README.md).
 using System;
+using System.Linq;
 using UnityEngine;
 
 public static class Program
@@ -111,6 +112,9 @@ public static class Program
 
 	static AudioClip Clip(string name) => new AudioClip { name = name };
 
+	/// <summary>At most two decimals, and no minus sign on a value that rounds to zero.</summary>
+	static string Numbers(params float[] values) => string.Join(", ", values.Select(v => (Math.Round(v, 2) + 0).ToString()));
+
 	/// <summary>Plays one typed command, then a few frames.</summary>
 	public static void Command(string line)
 	{
@@ -149,6 +153,16 @@ public static class Program
 			case "screen":
 				foreach (string label in Engine.Labels)
 					Engine.Say("label: " + label);
+				foreach (var renderer in Engine.Active<Renderer>())
+				{
+					Color colour = (renderer as SpriteRenderer)?.color ?? renderer.material.color;
+					Engine.Say(renderer.name + " colour " + Numbers(colour.r, colour.g, colour.b, colour.a));
+				}
+				GameObject jsc = GameObject.Find("JSc");
+				if (jsc != null)
+					Engine.Say("JSc texture offset " + Numbers(jsc.GetComponent<Renderer>().material.mainTextureOffset.x));
+				Vector3 at = Camera.main.transform.position;
+				Engine.Say("Main Camera at " + Numbers(at.x, at.y, at.z));
 				return;
 			default:
 				Console.WriteLine(Usage);

@@ -13,9 +13,15 @@ public class JobTests
 
 	static int Count(string line) => Engine.Log.Count(l => l == line);
 
-	static Color ColorOf(string part) => GameObject.Find(part).GetComponent<Renderer>().material.color;
+	/// <summary>The lines that the start's screen command prints now.</summary>
+	static string[] Screen()
+	{
+		int from = Engine.Log.Count;
+		Do("screen");
+		return Engine.Log.Skip(from).ToArray();
+	}
 
-	static float Scroll() => GameObject.Find("JSc").GetComponent<Renderer>().material.mainTextureOffset.x;
+	static float Scroll() => float.Parse(Screen().Single(l => l.StartsWith("JSc texture offset ")).Split(' ').Last());
 
 	static void Shoot(int times)
 	{
@@ -81,10 +87,10 @@ public class JobTests
 	{
 		Program.Start("spell");
 		Do("tap trigger");
-		Assert.Equal(new Color(1, 0.9f, 0.9f, 1), ColorOf("magazine"));
+		Assert.Contains("magazine colour 1, 0.9, 0.9, 1", Screen());
 		Do("tap button", "wait 1");
 		Assert.Equal(10, BodyControl.bulletNum);
-		Assert.Equal(Color.white, ColorOf("magazine"));
+		Assert.Contains("magazine colour 1, 1, 1, 1", Screen());
 		Do("tap trigger");
 		Assert.Equal(2, Count("weapon plays shot"));
 	}
@@ -94,11 +100,12 @@ public class JobTests
 	{
 		Program.Start("bottle");
 		Do("tap trigger");
-		Assert.Equal(0.9f, ColorOf("JSc").a);
+		Assert.Contains("JSc colour 1, 1, 1, 0.9", Screen());
 		Do("tap button", "wait 1");
 		Assert.Equal(10, BodyControl.bulletNum);
-		Assert.Equal(Color.white, ColorOf("JSc"));
-		Assert.Equal(Color.white, GameObject.Find("canister").GetComponent<SpriteRenderer>().color);
+		string[] shown = Screen();
+		Assert.Contains("JSc colour 1, 1, 1, 1", shown);
+		Assert.Contains("canister colour 1, 1, 1, 1", shown);
 	}
 
 	[Fact]
@@ -202,8 +209,8 @@ public class JobTests
 	public void FrameTimeLabel()
 	{
 		Program.Start("bazooka");
-		Do("wait 2", "screen");
-		Assert.Equal("label: 20.0 ms (50 fps)", Engine.Log.Last());
+		Do("wait 2");
+		Assert.Contains("label: 20.0 ms (50 fps)", Screen());
 	}
 
 	[Fact]

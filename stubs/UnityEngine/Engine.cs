@@ -41,7 +41,8 @@ namespace UnityEngine
 			Input.key = null;
 		}
 
-		internal static IEnumerable<T> Active<T>() =>
+		/// <summary>The components of type T on the shown objects.</summary>
+		public static IEnumerable<T> Active<T>() =>
 			GameObject.all.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToList();
 
 		internal static object Send(object target, string message, params object[] args) =>
