@@ -200,8 +200,8 @@ public class BodyControl : MonoBehaviour
 		triggerOn = true;
 		aaTrigger.Play("Start");
 		
-		// Fires only with rounds left, the magazine closed, the lock off, and the pump armed.
-		if(bulletNum > 0 && magazineOn == false && LockBoo == false && pump == true)
+		// Fires only with rounds left, the magazine closed, the lock off, the pump armed, and the recoil back.
+		if(bulletNum > 0 && magazineOn == false && LockBoo == false && pump == true && recoilOn == false)
 		{
 			Recoil();
 		}

@@ -67,6 +67,12 @@ public class JobTests
 		Assert.Equal(2, Count("weapon plays shot"));
 		Shoot(9);
 		Assert.Equal(10, Count("weapon plays shot"));
+
+		// A tap while the recoil is still out fires nothing, and the magazine opened then stays unfired.
+		Program.Start("magazine");
+		GameObject.Find("weapon").GetComponent<BodyControl>().fireRate = 1;
+		Do("tap button", "tap lock", "tap trigger", "tap trigger", "tap button", "wait 1");
+		Assert.Equal(1, Count("weapon plays shot"));
 	}
 
 	[Fact]
