@@ -414,9 +414,9 @@ public class BodyControl : MonoBehaviour
 		LockAudio.Play();
 		
 		if(LockBoo)
-			aaRotate.GetComponent<Animator>().Play("Lock");
+			aaRotate.Play("Lock");
 		else
-			aaRotate.GetComponent<Animator>().Play("UnLock");
+			aaRotate.Play("UnLock");
 	}
 
 	void opt()

@@ -54,9 +54,7 @@ public class dragObj : MonoBehaviour
 	void OnMouseDrag()
 	{
 		Vector3 newCoord = new Vector3(Input.mousePosition.x, lockedYPosition, screenPoint.z);
-		Vector3 starPos = Camera.main.ScreenToWorldPoint(newCoord) + offset;
-
-		transform.localPosition = starPos;
+		transform.localPosition = Camera.main.ScreenToWorldPoint(newCoord) + offset;
 
 		// Pulling past XlockMax finishes the pump stroke and re-arms firing.
 		if(transform.localPosition.x < XlockMax)
