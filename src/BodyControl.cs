@@ -298,7 +298,7 @@ public class BodyControl : MonoBehaviour
 		}
 		else if (bottle)
 		{
-			StartCoroutine ( "bootleS");
+			StartCoroutine ( "bottleCo");
 		}
 		else
 		{
@@ -340,7 +340,7 @@ public class BodyControl : MonoBehaviour
 		}
 	}
 	
-	IEnumerator bootleS()
+	IEnumerator bottleCo()
 	{
 		// Bottle reload works like SpellCo but also resets the canister colour and alpha.
 		magazineOn = !magazineOn;
