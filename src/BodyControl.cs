@@ -357,12 +357,12 @@ public class BodyControl : MonoBehaviour
 			_button.GetComponent<SpriteRenderer>().color = Color.white;		
 			aaMagazine.Play("iddle");
 
-			JSc.GetComponent<Renderer>().material.color = new Color (1, 1, 1, 1);
+			JSc.GetComponent<Renderer>().material.color = Color.white;
 
 			if(canister != null)
 			{
 				colorRe = 1;
-				canister.GetComponent<SpriteRenderer>().color = new Color (1, 1, 1, 1);
+				canister.GetComponent<SpriteRenderer>().color = Color.white;
 			}
 
 			if(someJS != null)
